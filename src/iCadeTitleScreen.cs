@@ -6,7 +6,7 @@ public class iCadeTitleScreen : MonoBehaviour {
 	OuyaShowProducts ouyaShowProducts;
 	// Use this for initialization
 	void   Start () {
-	
+		mapHelper.RenderCurrentLevel();
 	}
 	
 	// Update is called once per frame
