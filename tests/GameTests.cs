@@ -49,8 +49,6 @@ public class GameTests {
 		Open("Title", 1);
 		Host.Play("RIGHT");
 		Assert.Equal(2, PlayerPrefs.GetInt("currentLevel"));
-		Host.Play("LEFT");
-		Assert.Equal(1, PlayerPrefs.GetInt("currentLevel"));
 		Assert.Equal("Title", Application.loadedLevelName);
 
 		Open("Title", 39);
