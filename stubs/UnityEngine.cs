@@ -238,10 +238,7 @@ namespace UnityEngine {
 		}
 
 		public static void RunFrame() {
-			List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
-			foreach(GameObject gameObject in objects.ToArray()) {
-				behaviours.AddRange(gameObject.components.FindAll(c => c is MonoBehaviour).ConvertAll(c => (MonoBehaviour)c));
-			}
+			MonoBehaviour[] behaviours = Object.FindObjectsOfType<MonoBehaviour>();
 			foreach(MonoBehaviour behaviour in behaviours) {
 				if(!behaviour.started) {
 					behaviour.started = true;
