@@ -406,6 +406,12 @@ public class MapHelper : MonoBehaviour {
 		GameObject currentGameObject;
 		Vector3 currentTileTransform;
 
+		// The players always drop, but only an animated build counted them up
+		if(!animated)
+		{
+			levelTilesAdded += currentPlayers.Length;
+		}
+
 		//Handle Player 1 first
 
 		currentGameObject = currentPlayers[0];

@@ -164,6 +164,17 @@ public class GameTests {
 		Host.Play("");
 		Assert.Equal(1, destroyed);
 		Assert.All(UnityEngine.Object.FindObjectsOfType<LevelTileMovement>(), item => Assert.Equal(-3f, item.transform.position.y));
+
+		// The title's board is built without animation, but its players still drop
+		Open("Title", 0);
+		mapHelper = SceneMapHelper();
+		destroyed = 0;
+		mapHelper.OnMapDestroyFinished += () => destroyed++;
+		for(int again = 1; again <= 2; again++) {
+			mapHelper.RemoveLevelItemsAnimated();
+			Host.Play("");
+			Assert.Equal(again, destroyed);
+		}
 	}
 
 	[Fact]
