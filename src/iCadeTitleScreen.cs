@@ -14,11 +14,11 @@ public class iCadeTitleScreen : MonoBehaviour {
 		ICade.instance.Update();
 		if(ICade.instance.justPressed("LEFT")) {
 			Debug.Log("LEFT");
-			LoadLevelWithWithAddition(-1);
+			LoadLevelWithAddition(-1);
 		}
 		else if(ICade.instance.justPressed("RIGHT")) {
 			Debug.Log("Right");
-			LoadLevelWithWithAddition(1);
+			LoadLevelWithAddition(1);
 		}
 		else if(ICade.instance.justPressed("B")||ICade.instance.justPressed("A")) {
 			if(PlayerPrefs.HasKey("ShownTutorial")) {
@@ -29,7 +29,7 @@ public class iCadeTitleScreen : MonoBehaviour {
 			}
 		}
 	}
-	void  LoadLevelWithWithAddition(int changeAmount) {
+	void  LoadLevelWithAddition(int changeAmount) {
 		int level=PlayerPrefs.GetInt("currentLevel");
 		level+=changeAmount;
 		int trialLevelAmount=mapHelper.trialLevelAmount;
