@@ -7,7 +7,7 @@ public class CreateAndroidProductGO : MonoBehaviour {
 	}
 	void Start () {
 	if(!OuyaSDK.IsOUYA()) {
-		GameObject gameObj = GameObject.Find("AndroidProductsGO") as GameObject;
+		GameObject gameObj = GameObject.Find("AndroidProductsGO");
 		// The object is created only if the scene lacks it, so the store object is never
 		// duplicated.
 		if (gameObj == null) {

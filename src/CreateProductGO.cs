@@ -6,7 +6,7 @@ public class CreateProductGO : MonoBehaviour {
 		
 	}
 	void Start () {
-		GameObject gameObj = GameObject.Find("OuyaShowProductsGO") as GameObject;
+		GameObject gameObj = GameObject.Find("OuyaShowProductsGO");
 		// The existing object is reused, and the name is reset so later GameObject.Find calls
 		// still locate the clone.
 		if (gameObj == null) {
